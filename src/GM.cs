@@ -191,7 +191,7 @@ public class GM : MonoBehaviour
 
     BoxController WhichObject(BoxController[] list)
     {
-        for (int i = 0; i < list.Length - 1; i++)
+        for (int i = 0; i < list.Length; i++)
         {
             if (!list[i].moving)
             {

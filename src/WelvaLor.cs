@@ -1060,8 +1060,7 @@ public class WelvaLor : MonoBehaviour  {
 		print("giving lives");
 
 
-		// gotReward is never reset in the shown code, so the video reward event fires at most once
-		// per app session however many videos are watched.
+		// gotReward is reset each time an ad is shown, so each watched video rewards once.
 		if(!gotReward){
 			print("tenner");	
 			gotReward = true;
@@ -1183,6 +1182,7 @@ public class WelvaLor : MonoBehaviour  {
 	public static void NewAdcolony_ShowAd(){
 		Debug.Log ("**** Play Ad ****");
 		if (Ad != null) {
+			gotReward = false;
 			AdColony.Ads.ShowAd (Ad);
 		}
 	}
