@@ -67,10 +67,23 @@ namespace UnityEngine
         /// </summary>
         public readonly Dictionary<string, AnimationClip> transitions = new Dictionary<string, AnimationClip>();
 
-        public void SetTrigger(string name) { Begin(name); }
-        public void ResetTrigger(string name) { }
-        public void Rebind() { Begin("Rebind"); }
-        public void StopPlayback() { }
+        public void SetTrigger(string name)
+        {
+            Begin(name);
+        }
+
+        public void ResetTrigger(string name)
+        {
+        }
+
+        public void Rebind()
+        {
+            Begin("Rebind");
+        }
+
+        public void StopPlayback()
+        {
+        }
 
         public void SetFloat(string name, float value)
         {
@@ -158,12 +171,24 @@ namespace UnityEngine
             pixels = new Color32[width * height];
         }
 
-        public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
-        public void SetPixels32(Color32[] colors) { pixels = (Color32[])colors.Clone(); }
-        public void Apply() { }
+        public Color32[] GetPixels32()
+        {
+            return (Color32[])pixels.Clone();
+        }
+
+        public void SetPixels32(Color32[] colors)
+        {
+            pixels = (Color32[])colors.Clone();
+        }
+
+        public void Apply()
+        {
+        }
 
         /// <summary>There is no screen to read: the texture keeps its pixels.</summary>
-        public void ReadPixels(Rect source, int destX, int destY) { }
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+        }
 
         public byte[] EncodeToPNG()
         {
@@ -184,11 +209,9 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, name = texture.name };
+            return new Sprite { name = texture.name };
         }
     }
 }

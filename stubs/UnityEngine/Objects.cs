@@ -50,10 +50,25 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
-        public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
+        public T GetComponent<T>()
+        {
+            return gameObject.GetComponent<T>();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return gameObject.GetComponentInChildren<T>();
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            return gameObject.GetComponentInParent<T>();
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return gameObject.CompareTag(tag);
+        }
     }
 
     public class MonoBehaviour : Component
@@ -158,7 +173,6 @@ namespace UnityEngine
         public Vector3 localPosition;
 
         public Transform parent { get; private set; }
-        public int childCount { get { return children.Count; } }
         public Vector3 right { get { return new Vector3(1, 0, 0); } }
         public Vector3 up { get { return new Vector3(0, 1, 0); } }
 
@@ -166,11 +180,6 @@ namespace UnityEngine
         {
             get { return parent != null ? parent.position + localPosition : localPosition; }
             set { localPosition = parent != null ? value - parent.position : value; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
         }
 
         public void SetParent(Transform newParent)
