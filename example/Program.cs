@@ -19,7 +19,6 @@ public static class Program
         string data = args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), Application.productName);
         Console.WriteLine("data folder: " + data);
         Scenes.Start(data);
-        Console.WriteLine(Show());
         string line;
         while ((line = Console.ReadLine()) != null)
         {
