@@ -168,7 +168,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour b in Behaviours().ToList())
             {
-                if (b.started && b.isEnabled && b) Send(b, name);
+                if (b.started && b.isEnabled) Send(b, name);
             }
         }
 
@@ -265,20 +265,11 @@ namespace UnityEngine
                     if (!a.Overlaps(b)) continue;
                     now.Add((a, b));
                     if (contacts.Contains((a, b))) continue;
-                    Collide(a, b);
-                    Collide(b, a);
+                    a.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { collider = b });
+                    b.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { collider = a });
                 }
             }
             contacts = now;
-        }
-
-        static void Collide(BoxCollider2D self, BoxCollider2D other)
-        {
-            var hit = new Collision2D { collider = other };
-            foreach (MonoBehaviour b in self.gameObject.components.OfType<MonoBehaviour>().ToArray())
-            {
-                if (b.isEnabled) Send(b, "OnCollisionEnter2D", hit);
-            }
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)

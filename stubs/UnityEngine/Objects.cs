@@ -158,11 +158,11 @@ namespace UnityEngine
             if (!Engine.loading && was != activeInHierarchy) Engine.Walk(this, value, true);
         }
 
-        public void SendMessage(string methodName)
+        public void SendMessage(string methodName, params object[] args)
         {
             foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToArray())
             {
-                Engine.Send(behaviour, methodName);
+                Engine.Send(behaviour, methodName, args);
             }
         }
     }
