@@ -170,12 +170,12 @@ public class GM : MonoBehaviour
         {
             var obj = WhichObject(bombsArray);
 
-            obj.Send(globalSpeed);
+            if (obj != null) obj.Send(globalSpeed);
         }
         else {
             var obj = WhichObject(blocksArray);
 
-            obj.Send(globalSpeed);
+            if (obj != null) obj.Send(globalSpeed);
         }
 
         Invoke("Send", invokeSpeed);

@@ -187,9 +187,8 @@ public class WelvaLor : MonoBehaviour  {
 		//if Enabled, get the google analytics script and begin session
 		if (EnableAnalytics)
 		{
-			// The inspector reference is replaced by the component on this same GameObject; with
-			// analytics on and no such component, StartSession throws a NullReferenceException.
-			googleAnalytics = GetComponent<GoogleAnalyticsV4>();
+			// An empty inspector slot falls back to the component on this same GameObject.
+			if (googleAnalytics == null) googleAnalytics = GetComponent<GoogleAnalyticsV4>();
 			googleAnalytics.StartSession();
 		}
 
@@ -985,11 +984,12 @@ public class WelvaLor : MonoBehaviour  {
 		Texture2D texRota = new Texture2D(height, width, TextureFormat.RGB24, false);
 		
 		
-		// texRota is encoded as it is created, so the PNG holds a blank height x width image and
-		// not the captured frame.
+		TextureTranspose(tex, texRota);
+		
 		byte[] texBytes = texRota.EncodeToPNG();
 		
 		Destroy(tex);
+		Destroy(texRota);
 		
 		//set image name and save local file
 		string imageName = selfieName;

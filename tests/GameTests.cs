@@ -75,6 +75,14 @@ public class GameTests : Play
         Press("play");
         Engine.Run(1.3f);
         Assert.True(gm.bombsArray[0].moving);
+
+        Start();
+        gm.bombChance = 0;
+        gm.blocksArray = new[] { gm.blocksArray[0] };
+        Press("play");
+        Engine.Run(3.3f);
+        Assert.Equal("1", Text("score"));
+        Assert.True(gm.blocksArray[0].moving);
     }
 
     [Fact]

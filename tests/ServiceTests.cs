@@ -137,6 +137,14 @@ public class ServiceTests : Play
         Press("moregames");
         Assert.Equal(1, Logged("Analytics: sent event Button Press / Clicked / IAP Button / 1"));
         Assert.Equal(1, Logged("Analytics: sent event Button Press / Clicked / More Games Button / 1"));
+
+        Start(0);
+        WelvaLor plugin = Find<WelvaLor>();
+        GameObject analytics = new GameObject("analytics");
+        analytics.transform.SetParent(plugin.transform);
+        plugin.googleAnalyticsPublic = analytics.AddComponent<GoogleAnalyticsV4>();
+        Engine.Run(2.1f);
+        Assert.Same(plugin.googleAnalyticsPublic, WelvaLor.googleAnalytics);
     }
 
     [Fact]
