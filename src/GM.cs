@@ -219,7 +219,7 @@ public class GM : MonoBehaviour
         Invoke("Flash", 2.0f);
     }
 
-    void OnCheckIntitial()
+    void OnCheckInterstitial()
     {
 		if (removeAds == 1) return;
 
@@ -227,7 +227,7 @@ public class GM : MonoBehaviour
 
         if (advertCounter <= 0)
         {
-            OnShowInitial();
+            OnShowInterstitial();
 
             advertCounter = 8;
         }
@@ -235,7 +235,7 @@ public class GM : MonoBehaviour
         Save();
     }
 
-    void OnShowInitial()
+    void OnShowInterstitial()
     {
         print("showing interstitial");
         showingAd = true;
@@ -247,7 +247,7 @@ public class GM : MonoBehaviour
     {
         flashObj.SetActive(false);
 
-        OnCheckIntitial();
+        OnCheckInterstitial();
     }
 
     void ReinstateMenu()
