@@ -541,8 +541,8 @@ public class WelvaLor : MonoBehaviour  {
 		using (var up = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
 			AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
 			AndroidJavaObject context = ca.Call<AndroidJavaObject>("getApplicationContext");
-			using (var adReceipt = new AndroidJavaClass("com.nerd.androidpnp.SaveSS")) {
-				adReceipt.CallStatic("SaveShot", context, path, imageName, imageLabel);
+			using (var pluginClass = new AndroidJavaClass("com.nerd.androidpnp.SaveSS")) {
+				pluginClass.CallStatic("SaveShot", context, path, imageName, imageLabel);
 			}
 		}
 	}
@@ -674,7 +674,7 @@ public class WelvaLor : MonoBehaviour  {
 		PlayerPrefs.SetInt("gameCenterAuth",1);
 	}
 	
-	private static void submitScoreSucceeded(string dunno){
+	private static void submitScoreSucceeded(string leaderboardId){
 		print("amazon leaderboard submission: success");
 	}
 	
