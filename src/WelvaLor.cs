@@ -438,9 +438,8 @@ public class WelvaLor : MonoBehaviour  {
 	public static void CrossPromo_MoreGames(string iOSname, string GooglePlay_CompanyName, string Amazon_AppBundleName){
 		
 		if(AmazonPlatform){
-			string _GooglePlayAmazonBundle = Amazon_AppBundleName;
-			string amazon = "amzn://apps/android?p=" + _GooglePlayAmazonBundle + "&showAll=1";
-			string amazonHttp = "http://www.amazon.com/gp/mas/dl/android?p=" + _GooglePlayAmazonBundle + "&showAll=1";
+			string amazon = "amzn://apps/android?p=" + Amazon_AppBundleName + "&showAll=1";
+			string amazonHttp = "http://www.amazon.com/gp/mas/dl/android?p=" + Amazon_AppBundleName + "&showAll=1";
 			using (var up = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
 				AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
 				using (var pluginClass = new AndroidJavaClass("com.nerd.androidpnp.SaveSS")) {
@@ -449,9 +448,8 @@ public class WelvaLor : MonoBehaviour  {
 				}
 			}	
 		}else{
-			string _GooglePlayCompanyName = GooglePlay_CompanyName;
-			string url = "market://search?q=pub:" + _GooglePlayCompanyName;            
-			string urlhttp = "http://play.google.com/store/search?q=pub:" + _GooglePlayCompanyName;
+			string url = "market://search?q=pub:" + GooglePlay_CompanyName;            
+			string urlhttp = "http://play.google.com/store/search?q=pub:" + GooglePlay_CompanyName;
 			
 			using (var up = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
 				AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
@@ -473,9 +471,8 @@ public class WelvaLor : MonoBehaviour  {
 		
 		if(AmazonPlatform){
 			
-			string _GooglePlayAmazonBundle = AmazonBundleId;
-			string amazon = "amzn://apps/android?p=" + _GooglePlayAmazonBundle;
-			string amazonHttp = "http://www.amazon.com/gp/mas/dl/android?p=" + _GooglePlayAmazonBundle;
+			string amazon = "amzn://apps/android?p=" + AmazonBundleId;
+			string amazonHttp = "http://www.amazon.com/gp/mas/dl/android?p=" + AmazonBundleId;
 			
 			using (var up = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
 				AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
@@ -486,9 +483,8 @@ public class WelvaLor : MonoBehaviour  {
 			
 		}else{
 			
-			string _GooglePlayBundleId = GooglePlayBundleId;
-			string url = "market://details?id=" + _GooglePlayBundleId;
-			string urlhttp = "http://play.google.com/store/apps/details?id=" + _GooglePlayBundleId;
+			string url = "market://details?id=" + GooglePlayBundleId;
+			string urlhttp = "http://play.google.com/store/apps/details?id=" + GooglePlayBundleId;
 			
 			using (var up = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
 				AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
@@ -507,9 +503,8 @@ public class WelvaLor : MonoBehaviour  {
 		
 		if(AmazonPlatform){
 			
-			string _GooglePlayAmazonBundle = Amazon_appID;
-			string amazon = "amzn://apps/android?p=" + _GooglePlayAmazonBundle;
-            string amazonHttp = "http://www.amazon.com/gp/mas/dl/android?p=" + _GooglePlayAmazonBundle;
+			string amazon = "amzn://apps/android?p=" + Amazon_appID;
+            string amazonHttp = "http://www.amazon.com/gp/mas/dl/android?p=" + Amazon_appID;
 			
 			using (var up = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
 				AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
@@ -520,9 +515,8 @@ public class WelvaLor : MonoBehaviour  {
 			
 		}else{
 			
-			string _GoogplePlayAppID = GooglePlay_appID;
-			string url = "market://details?id=" + _GoogplePlayAppID;
-			string urlhttp = "http://play.google.com/store/apps/details?id=" + _GoogplePlayAppID;
+			string url = "market://details?id=" + GooglePlay_appID;
+			string urlhttp = "http://play.google.com/store/apps/details?id=" + GooglePlay_appID;
 			
 			using (var up = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
 				AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
