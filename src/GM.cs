@@ -183,10 +183,7 @@ public class GM : MonoBehaviour
 
     bool Chance(float amount)
     {
-        var x = Random.Range(0, 100);
-
-        if (amount > x) return true;
-        else return false;
+        return amount > Random.Range(0, 100);
     }
 
     BoxController WhichObject(BoxController[] list)
@@ -313,14 +310,12 @@ public class GM : MonoBehaviour
 
     float CalculatePercentage(int x, int y)
     {
-        float z = ((float)x / (float)y) * 100;
-
         if (y < 1)
         {
             return 100;
         }
         else {
-            return z;
+            return (float)x / y * 100;
         }
     }
 

@@ -92,8 +92,6 @@ public class PlayButton : MonoBehaviour
 
     string returnActualTime()
     {
-        string s = string.Empty;
-
         TimeSpan dt = futureDate.Subtract(System.DateTime.Now);
 
         if (dt.Hours <= 0 && dt.Minutes <= 0 && dt.Seconds <= 0 && gm.livesActual < 1)
@@ -105,7 +103,7 @@ public class PlayButton : MonoBehaviour
             gm.Save();
         }
 
-        s = string.Format("{0:00} : {1:00} : {2:00}", dt.Hours, dt.Minutes, dt.Seconds);
+        string s = string.Format("{0:00} : {1:00} : {2:00}", dt.Hours, dt.Minutes, dt.Seconds);
 
         if (gm.livesActual > 0) CheckLives();
 
